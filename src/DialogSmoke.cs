@@ -38,6 +38,7 @@ namespace BriraVo
             }
 
             textMesh.text = text;
+            smoke.flipX = flipX;
         }
 
         /// <summary>
