@@ -131,6 +131,8 @@ public class LevelTests
         Play("wait 50");
         Assert.Null(Bubble);
         Assert.False(((SpriteRenderer)Level.Get(Level.Bubble, "smoke")).enabled);
+        Play("left 40", "right 40");
+        Assert.Null(Bubble);
     }
 
     [Fact]
