@@ -17,7 +17,10 @@ public static class Game
         Start();
         Console.Write(State());
         for (string line; (line = Console.ReadLine()) != null;)
-            if (Run(line)) Console.Write($"> {line}\n{State()}");
+        {
+            Console.WriteLine("> " + line);
+            if (Run(line)) Console.Write(State());
+        }
     }
 
     public static void Start()
