@@ -51,15 +51,18 @@ namespace UnityEngine
         {
             var colliders = Colliders();
             var touching = new HashSet<(Collider2D, Collider2D)>();
+            var solid = colliders.Where(c => !c.isTrigger && !Simulated(c.gameObject)).Select(c => (collider: c, box: new Box(c))).ToList();
             foreach (var body in Object.FindObjectsOfType<Rigidbody2D>(false).Where(r => r.simulated))
             {
                 Transform t = body.transform;
                 body.velocity += Vector2.down * (9.81f * Time.fixedDeltaTime);
                 t.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
                 foreach (var a in colliders.Where(c => c.gameObject == body.gameObject && !c.isTrigger))
-                    foreach (var b in colliders.Where(c => !c.isTrigger && !Simulated(c.gameObject)))
+                {
+                    var moving = new Box(a);
+                    foreach (var (b, box) in solid)
                     {
-                        if (!Overlap(a, b, out var normal, out float depth)) continue;
+                        if (!Overlap(moving, box, out var normal, out float depth)) continue;
                         touching.Add((a, b));
                         // Ground-like faces lift the body straight up, so it does not slide down a slope.
                         if (normal.y > 0.7f)
@@ -68,7 +71,9 @@ namespace UnityEngine
                             body.velocity = new Vector2(body.velocity.x, 0);
                         }
                         else t.position += (Vector3)(normal * depth);
+                        moving = new Box(a);
                     }
+                }
             }
             foreach (var (a, b) in touching.Except(contacts))
             {
@@ -78,11 +83,12 @@ namespace UnityEngine
             contacts = touching;
 
             var overlapping = new HashSet<(Collider2D, Collider2D)>();
+            var boxes = colliders.Select(c => new Box(c)).ToList();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     var (a, b) = (colliders[i], colliders[j]);
-                    if (a.gameObject != b.gameObject && (a.isTrigger || b.isTrigger) && Overlap(a, b, out _, out _))
+                    if (a.gameObject != b.gameObject && (a.isTrigger || b.isTrigger) && Overlap(boxes[i], boxes[j], out _, out _))
                         overlapping.Add((a, b));
                 }
             Tell(overlapping.Except(triggers), "OnTriggerEnter2D");
@@ -99,26 +105,31 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The box's corners, and its own x and y axes in the world.</summary>
-        static Vector2[] Corners(BoxCollider2D c, out Vector2 u, out Vector2 v)
+        /// <summary>A collider's box where it stands now: its corners, and its own x and y axes in the world.</summary>
+        sealed class Box
         {
-            Transform t = c.transform;
-            Vector3 s = t.lossyScale;
-            u = t.rotation * Vector3.right;
-            v = t.rotation * Vector3.up;
-            Vector2 center = (Vector2)t.position + c.offset.x * s.x * u + c.offset.y * s.y * v;
-            Vector2 hx = u * (c.size.x * Mathf.Abs(s.x) / 2), hy = v * (c.size.y * Mathf.Abs(s.y) / 2);
-            return new[] { center + hx + hy, center + hx - hy, center - hx - hy, center - hx + hy };
+            public readonly Vector2[] corners;
+            public readonly Vector2 u, v;
+
+            public Box(BoxCollider2D c)
+            {
+                Transform t = c.transform;
+                Vector3 s = t.lossyScale;
+                u = t.rotation * Vector3.right;
+                v = t.rotation * Vector3.up;
+                Vector2 center = (Vector2)t.position + c.offset.x * s.x * u + c.offset.y * s.y * v;
+                Vector2 hx = u * (c.size.x * Mathf.Abs(s.x) / 2), hy = v * (c.size.y * Mathf.Abs(s.y) / 2);
+                corners = new[] { center + hx + hy, center + hx - hy, center - hx - hy, center - hx + hy };
+            }
         }
 
         /// <summary>Separating axes: the normal and depth that push a out of b along the shallowest axis.</summary>
-        static bool Overlap(BoxCollider2D a, BoxCollider2D b, out Vector2 normal, out float depth)
+        static bool Overlap(Box a, Box b, out Vector2 normal, out float depth)
         {
-            var pa = Corners(a, out var ua, out var va);
-            var pb = Corners(b, out var ub, out var vb);
+            var (pa, pb) = (a.corners, b.corners);
             normal = Vector2.zero;
             depth = float.MaxValue;
-            foreach (var axis in new[] { ua, va, ub, vb })
+            foreach (var axis in new[] { a.u, a.v, b.u, b.v })
             {
                 float a0 = pa.Min(p => Vector2.Dot(p, axis)), a1 = pa.Max(p => Vector2.Dot(p, axis));
                 float b0 = pb.Min(p => Vector2.Dot(p, axis)), b1 = pb.Max(p => Vector2.Dot(p, axis));
@@ -141,7 +152,8 @@ namespace UnityEngine
             Vector2 d = direction.normalized;
             foreach (var c in Colliders().Where(c => (layerMask >> c.gameObject.layer & 1) != 0))
             {
-                var p = Corners(c, out var u, out var v);
+                var box = new Box(c);
+                var (p, u, v) = (box.corners, box.u, box.v);
                 Vector2 center = (p[0] + p[2]) / 2, normal = -d;
                 float enter = 0, exit = distance;
                 foreach (var axis in new[] { u, v })
