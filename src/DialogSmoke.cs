@@ -31,7 +31,7 @@ namespace BriraVo
                 smoke.enabled = false;
                 textMesh.gameObject.SetActive(false);
             }
-            else if (!smoke.enabled)
+            else if (text != "" && !smoke.enabled)
             {
                 smoke.enabled = true;
                 textMesh.gameObject.SetActive(true);

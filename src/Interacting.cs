@@ -17,9 +17,9 @@ namespace BriraVo
             if (interactable == null) return;
             if (!interactable.CanInteract()) return;
             
+            // A newer interactable replaces the current one, which stops indicating.
+            if (currentInteractable != null) currentInteractable.StopIndicating();
             interactable.StartIndicating();
-            // A newer interactable replaces the current one without StopIndicating being called on
-            // the old one.
             currentInteractable = interactable;
         }
 

@@ -39,10 +39,9 @@ namespace BriraVo
         private void Start()
         {
             currentRelation = startingRelation;
-            // Both bars are filled from the start value; with range (-5, 5) and start 2, each
-            // shows 0.4, though only one should be visible once OnGUI runs.
-            negativeRelationImage.fillAmount = (float) Mathf.Abs(currentRelation) / Mathf.Abs(relationRange.x);
-            positiveRelationImage.fillAmount = (float) Mathf.Abs(currentRelation) / Mathf.Abs(relationRange.y);
+            // Only the bar of the start value's sign is filled; the other starts empty.
+            negativeRelationImage.fillAmount = (float) Mathf.Abs(Mathf.Min(currentRelation, 0)) / Mathf.Abs(relationRange.x);
+            positiveRelationImage.fillAmount = (float) Mathf.Max(currentRelation, 0) / Mathf.Abs(relationRange.y);
         }
 
         private void OnGUI()

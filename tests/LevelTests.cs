@@ -216,8 +216,10 @@ public class LevelTests
     [Fact]
     public void TheRelationIsClampedAndFillsTheBarOfItsSign()
     {
+        Level.Set(Level.Relation, "startingRelation", 2);
         Play("wait 1");
-        for (int i = 0; i < 7; i++) Level.Relation.DecreaseRelation();
+        Assert.Equal(0, ((UnityEngine.UI.Image)Level.Get(Level.Relation, "negativeRelationImage")).fillAmount);
+        for (int i = 0; i < 9; i++) Level.Relation.DecreaseRelation();
         Play("wait 1");
         Assert.Equal(-5, Level.Relation.CurrentRelation);
         Assert.Equal(1, ((UnityEngine.UI.Image)Level.Get(Level.Relation, "negativeRelationImage")).fillAmount);
