@@ -28,7 +28,7 @@ namespace BriraVo
         [Inject]
         GameManager gameManager;
 
-        int killAnimationHash, dieAnimationHash, sacrificeAnimationHash, riseAnimantionHash;
+        int killAnimationHash, dieAnimationHash, sacrificeAnimationHash, riseAnimationHash;
 
         /// <summary>
         /// The names are hashed once, so they must be set before Awake runs. Changing them later
@@ -39,12 +39,12 @@ namespace BriraVo
             killAnimationHash = Animator.StringToHash(killAnimation);
             dieAnimationHash = Animator.StringToHash(dieAnimation);
             sacrificeAnimationHash = Animator.StringToHash(sacrificeAnimation);
-            riseAnimantionHash = Animator.StringToHash(riseAnimation);
+            riseAnimationHash = Animator.StringToHash(riseAnimation);
         }
         public void Sacrifice()
         {
             robot1.GetComponent<TriggerAnimation>().Play(sacrificeAnimationHash);
-            robot2.GetComponent<TriggerAnimation>().Play(riseAnimantionHash);
+            robot2.GetComponent<TriggerAnimation>().Play(riseAnimationHash);
 
             // Robot1 copies robot2's rotation before robot2 is reset. Swapping these two lines
             // would leave both robots at identity.

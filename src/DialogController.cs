@@ -21,7 +21,7 @@ namespace BriraVo
         int currentTextIndex;
         bool isPlaying;
         float timer;
-        bool haveToWaitForinteraction;
+        bool haveToWaitForInteraction;
 
         [Inject]
         GameManager gameManager;
@@ -71,7 +71,7 @@ namespace BriraVo
 
             // While a decision line is shown, the decision UI is shown again on any frame it is
             // inactive. Only MadeDecision moves past that line.
-            if (haveToWaitForinteraction)
+            if (haveToWaitForInteraction)
             {
                 if (!decisionUI.gameObject.activeInHierarchy)
                     ShowDecisions();
@@ -96,8 +96,8 @@ namespace BriraVo
 
         void ShowText(DialogText text)
         {
-            haveToWaitForinteraction = text.requireDecision;
-            timer = haveToWaitForinteraction ? 0 : text.duration;
+            haveToWaitForInteraction = text.requireDecision;
+            timer = haveToWaitForInteraction ? 0 : text.duration;
 
             // The second argument is true when the anchor is mirrored, meaning its x scale is
             // negative.

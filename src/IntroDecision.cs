@@ -21,19 +21,19 @@ namespace BriraVo
         [Inject]
         GameManager gameManager;
 
-        int killAnimationHash, dieAnimationHash, sacrificeAnimationHash, riseAnimantionHash;
+        int killAnimationHash, dieAnimationHash, sacrificeAnimationHash, riseAnimationHash;
 
         void Awake()
         {
             killAnimationHash = Animator.StringToHash(killAnimation);
             dieAnimationHash = Animator.StringToHash(dieAnimation);
             sacrificeAnimationHash = Animator.StringToHash(sacrificeAnimation);
-            riseAnimantionHash = Animator.StringToHash(riseAnimation);
+            riseAnimationHash = Animator.StringToHash(riseAnimation);
         }
         public void Sacrifice()
         {
             robot1.GetComponent<TriggerAnimation>().Play(sacrificeAnimationHash);
-            robot2.GetComponent<TriggerAnimation>().Play(riseAnimantionHash);
+            robot2.GetComponent<TriggerAnimation>().Play(riseAnimationHash);
 
             // Copy robot2's rotation before resetting it, or robot1 would end at identity too.
             robot1.transform.rotation = robot2.transform.rotation;
