@@ -73,9 +73,7 @@ namespace BriraVo
 
         private Vector2 CalculateTargetViewportPos()
         {
-            Vector3 targetPos = target.transform.position;
-
-            return cam.WorldToViewportPoint(targetPos);
+            return cam.WorldToViewportPoint(target.transform.position);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace BriraVo
             // UpdateSequence dereferences it while waiting.
             if (decisionUI != null)
             {
-                BridgeDecision decision = decisionUI?.GetComponent<BridgeDecision>();
+                BridgeDecision decision = decisionUI.GetComponent<BridgeDecision>();
                 if (decision)
                     decision.robot1 = go;
             }
@@ -73,7 +73,7 @@ namespace BriraVo
             // inactive. Only MadeDecision moves past that line.
             if (haveToWaitForInteraction)
             {
-                if (!decisionUI.gameObject.activeInHierarchy)
+                if (!decisionUI.activeInHierarchy)
                     ShowDecisions();
                 return;
             }
@@ -106,7 +106,7 @@ namespace BriraVo
 
         void ShowDecisions()
         {
-            if (!decisionUI.gameObject.activeInHierarchy)
+            if (!decisionUI.activeInHierarchy)
                 decisionUI.SetActive(true);
         }
 

@@ -19,7 +19,6 @@ namespace BriraVo
             if (target == null) return;
 
             transform.position = target.transform.position - offset;
-            transform.position = target.transform.position - offset;
         }
 
         public void SetText(string text, bool flipX)

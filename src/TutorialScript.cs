@@ -26,7 +26,7 @@ namespace BriraVo
 
         public void MadeDecision()
         {
-            tutorialEndTrigger.gameObject.SetActive(false);
+            tutorialEndTrigger.SetActive(false);
         }
         
         private void OnTriggerEnter2D(Collider2D other)
